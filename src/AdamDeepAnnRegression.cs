@@ -546,7 +546,7 @@ namespace DNNNR
                                 G_W[i] = mm.Add2Matrix(G_Wi_Prev, G_Wi);
 
 
-                                Delta[i] = mm.CopyMatrixValue(DeltaI);
+                                Delta[i] = mm.CopyMatrixValue(DeltaI_Tranpose);
                             }
 
                         }//End of  for i=L to 1
@@ -866,7 +866,7 @@ namespace DNNNR
 
             double RmseTest1 = ComputeRmse(Ttr, Ytr); //Root Mean Square Error
             double Mape = ComputeMape(Ttr, Ytr); // Mean Absolute Percentage Error
-            double RSquare = ComputeRSquare(Ttr, Ytr);
+            double RSquare = ComputeRSquare(Ytr, Ttr);
 
 
             double[,] REEC = RegressionErrorCCurve(Ttr, Ytr);
@@ -1141,12 +1141,12 @@ namespace DNNNR
             List<double[,]> XtrDat = new List<double[,]>(); //X train Data matrix
             List<double[,]> TtrDat = new List<double[,]>(); //Individual Target class of train data
 
+            int[] RandClust = mm.RandPermV2(RowSizeD1);
             for (int i = 0; i < FoldNum; i++)
             {
                 //We use uniform distributed cluster membership. So we have to generate a vector of: from 0 to total element by equidistant
                 //For example: 0,10,20,...,150. If total element is 150 (so up to 15 classes, and each class has only 10 points)
                 List<int> Nvec = mm.Linspace(0, RowSizeD1, FoldNum);
-                int[] RandClust = mm.RandPermV2(RowSizeD1);
 
 
                 int a = Nvec[i];

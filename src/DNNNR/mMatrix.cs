@@ -251,7 +251,7 @@ namespace DNNNR
         {
             var List_Out = new List<double>();
             double D = ((double)UB - (double)LB) / (Convert.ToDouble(IntervalNumber));
-            for (double i = (double)LB; i < UB -D; i = i + (double)D)
+            for (double i = (double)LB; i < UB - D / 2; i = i + (double)D)
             {
                 List_Out.Add(i);
             }
@@ -352,9 +352,9 @@ namespace DNNNR
         {
             mMatrix M1 = new mMatrix();
             double[,] MT = M1.TransposeMatrix(X);
-            double[,] MTM = M1.MultiplyMatrix(MT, X);
+            double[,] MTM = M1.MultiplyMatrix(X, MT);
             double[,] INV = M1.MatrixInverse(MTM);
-            double[,] PInv = M1.MultiplyMatrix(INV, MT);
+            double[,] PInv = M1.MultiplyMatrix(MT, INV);
             return PInv;
         }
 
@@ -1912,7 +1912,7 @@ namespace DNNNR
                 X[i] = new double[NumCols[i]];
                 for (int j = 0; j < NumCols[i]; j++)
                 {
-                    X[i][j] = LB + UB * Rand.NextDouble();
+                    X[i][j] = LB + (UB - LB) * Rand.NextDouble();
                 }
             }
             return X;
