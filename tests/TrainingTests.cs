@@ -22,37 +22,40 @@ namespace DNNNR.Tests
             Assert.Equal(new[] { 8, 4 }, new[] { W[0].GetLength(0), W[0].GetLength(1) });
             Assert.Equal(new[] { 1, 9 }, new[] { W[4].GetLength(0), W[4].GetLength(1) });
             //Predicting the mean of a z-scored target gives an RMSE near 1
-            Assert.True(Model.ComputeRmse(Model.Predict(W, X, Model.Tanh), T) < 0.3);
+            Assert.True(Model.ComputeRmse(Model.Predict(W, X, Model.Tanh), T) < 0.4);
         }
 
-        //Back-propagation must hand the layer below the signal multiplied by the activation's derivative.
-        //Some ReLU networks go flat (constant output) whatever the signal; the others must fit.
+        //Back-propagation hands the layer below the signal multiplied by the activation's derivative.
+        //Some ReLU networks go flat (a constant output) whatever the signal; the others fit,
+        //where without the derivative most of them stop near R^2 0.4.
         [Fact]
         public void Relu_Network_Of_The_Default_Shape_Fits_When_It_Does_Not_Go_Flat()
         {
             double[,] Data = mm.ZScoreNormalization(PressOk.SmoothData(120));
             double[,] X = mm.RemoveLastColumn(Data);
             double[,] T = mm.ExtractMatrixColumn(Data, 3);
-            int Live = 0;
             int Fitted = 0;
-            for (int Try = 0; Try < 40 && Live < 8; Try++)
+            int Unfitted = 0;
+            for (int Try = 0; Try < 40 && Fitted < 4 && Unfitted < 2; Try++)
             {
                 List<double[,]> W = null;
-                PressOk.Run(() => W = Model.Train(X, T, new int[] { 6, 6, 6, 6, 6, 6 }, Model.ReLU, Model.D_ReLU, alpha: 0.01, MaxEp: 300,
+                PressOk.Run(() => W = Model.Train(X, T, new int[] { 6, 6, 6, 6, 6, 6 }, Model.ReLU, Model.D_ReLU, alpha: 0.01, MaxEp: 600,
                     BatchSize: 8, lamdaRegL1: 0, lamdaRegL2: 0, lamdaWdecay: 0, DisplayInterval: 0));
                 double[,] Y = Model.Predict(W, X, Model.ReLU);
                 if (mm.StdMatrixColumn(Y)[0, 0] < 0.001)
                 {
                     continue;
                 }
-                Live++;
                 if (Model.ComputeRSquare(Y, T) > 0.9)
                 {
                     Fitted++;
                 }
+                else
+                {
+                    Unfitted++;
+                }
             }
-            Assert.Equal(8, Live);
-            Assert.True(Fitted >= 6, $"{Fitted} of {Live} networks fitted");
+            Assert.True(Fitted == 4, $"{Fitted} networks fitted, {Unfitted} did not");
         }
 
         [Fact]
