@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -28,21 +29,9 @@ namespace DNNNR.Tests
         public void Experiment_Writes_Every_Result_For_Each_Activation(int ActCode, int Layers, int Nodes)
         {
             string DataLoc = Path.Combine(Dir, "data.csv");
-            mm.WriteMatrixToCsvFile(PressOk.SmoothData(30), DataLoc);
+            mm.WriteMatrixToCsvFile(Helpers.SmoothData(30), DataLoc);
             string SavedLoc = Path.Combine(Dir, "out");
-            StringWriter Console_Out = new StringWriter();
-            TextWriter Previous = Console.Out;
-            Console.SetOut(Console_Out);
-            try
-            {
-                PressOk.Run(() => Model.Experiment(DataLoc, SavedLoc, ActCode, 3, MaxEpochNumber: 20));
-            }
-            finally
-            {
-                Console.SetOut(Previous);
-            }
-
-            string Text = Console_Out.ToString();
+            string Text = Helpers.Printed(() => Helpers.PressOk(() => Model.Experiment(DataLoc, SavedLoc, ActCode, 3, MaxEpochNumber: 20)));
             Assert.Contains("Current run = 2.", Text);
             Assert.Contains("Testing Phase: RMSE = ", Text);
             Assert.Contains("Mean Testing Performance:", Text);
@@ -79,9 +68,9 @@ namespace DNNNR.Tests
         [Fact]
         public void Cross_Validation_Picks_The_Candidate_And_Saves_It()
         {
-            double[,] Data = mm.ZScoreNormalization(PressOk.SmoothData(40));
+            double[,] Data = mm.ZScoreNormalization(Helpers.SmoothData(40));
             (int[], double) Best = (null, 0);
-            PressOk.Run(() => Best = Model.CrossValidation(mm.RemoveLastColumn(Data), mm.ExtractMatrixColumn(Data, 3), Model.Tanh, Model.D_Tanh, Dir, MaxEpochNumber: 2));
+            Helpers.PressOk(() => Best = Model.CrossValidation(mm.RemoveLastColumn(Data), mm.ExtractMatrixColumn(Data, 3), Model.Tanh, Model.D_Tanh, Dir, MaxEpochNumber: 2));
 
             Assert.Equal(new[] { 8, 8, 8, 8 }, Best.Item1);
             Assert.Equal(0.01, Best.Item2);
@@ -100,10 +89,10 @@ namespace DNNNR.Tests
             {
                 Data[i, 0] = Data[i, 1] = Data[i, 2] = i;
             }
-            var Xtr = new System.Collections.Generic.List<double[,]>();
-            var Ttr = new System.Collections.Generic.List<double[,]>();
-            var Xte = new System.Collections.Generic.List<double[,]>();
-            var Tte = new System.Collections.Generic.List<double[,]>();
+            var Xtr = new List<double[,]>();
+            var Ttr = new List<double[,]>();
+            var Xte = new List<double[,]>();
+            var Tte = new List<double[,]>();
             Model.CrossFoldSeparation_Reg(ref Xtr, ref Ttr, ref Xte, ref Tte, Data, 5);
 
             Assert.Equal(5, Tte.Count);

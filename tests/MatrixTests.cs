@@ -217,10 +217,7 @@ namespace DNNNR.Tests
         [Fact]
         public void Printing_To_The_Console()
         {
-            StringWriter Out = new StringWriter();
-            TextWriter Previous = Console.Out;
-            Console.SetOut(Out);
-            try
+            string Text = Helpers.Printed(() =>
             {
                 mm.PrintMatrix("A", A);
                 mm.PrintMatrix("I", new int[,] { { 7 } });
@@ -235,15 +232,11 @@ namespace DNNNR.Tests
                 mm.PrintVar("b", (byte)4);
                 mm.PrintJaggedMatix("J", new double[][] { new double[] { 1 }, new double[] { 2, 3 } });
                 mm.DisplayMatrixSize("A", A);
-            }
-            finally
-            {
-                Console.SetOut(Previous);
-            }
+            });
             string[] Expected = { "A = ", "1 2 3 ", "4 5 6 ", "I = ", "7 ", "B = ", "8 9 ", "v = ", "1", "2", "w = ", "0.5",
                 "x[0] = 1.5", "x[1] = 2", "x[0] = 4", "element 0 = ", "5 ", "d = 0.5.", "n = 3.", "b = 4.",
                 "J = ", "1 ", "2 3 ", "Size of A = [2 x 3]", "" };
-            Assert.Equal(string.Join(Environment.NewLine, Expected), Out.ToString());
+            Assert.Equal(string.Join(Environment.NewLine, Expected), Text);
         }
     }
 }

@@ -12,11 +12,11 @@ namespace DNNNR.Tests
         [Fact]
         public void Trained_Network_Predicts_Far_Better_Than_The_Mean()
         {
-            double[,] Data = mm.ZScoreNormalization(PressOk.SmoothData(60));
+            double[,] Data = mm.ZScoreNormalization(Helpers.SmoothData(60));
             double[,] X = mm.RemoveLastColumn(Data);
             double[,] T = mm.ExtractMatrixColumn(Data, 3);
             List<double[,]> W = null;
-            PressOk.Run(() => W = Model.Train(X, T, new int[] { 8, 8, 8, 8 }, Model.Tanh, Model.D_Tanh, MaxEp: 200, BatchSize: 8, DisplayInterval: 0));
+            Helpers.PressOk(() => W = Model.Train(X, T, new int[] { 8, 8, 8, 8 }, Model.Tanh, Model.D_Tanh, MaxEp: 200, BatchSize: 8, DisplayInterval: 0));
 
             Assert.Equal(5, W.Count);
             Assert.Equal(new[] { 8, 4 }, new[] { W[0].GetLength(0), W[0].GetLength(1) });
@@ -31,7 +31,7 @@ namespace DNNNR.Tests
         [Fact]
         public void Relu_Network_Of_The_Default_Shape_Fits_When_It_Does_Not_Go_Flat()
         {
-            double[,] Data = mm.ZScoreNormalization(PressOk.SmoothData(120));
+            double[,] Data = mm.ZScoreNormalization(Helpers.SmoothData(120));
             double[,] X = mm.RemoveLastColumn(Data);
             double[,] T = mm.ExtractMatrixColumn(Data, 3);
             int Fitted = 0;
@@ -39,7 +39,7 @@ namespace DNNNR.Tests
             for (int Try = 0; Try < 40 && Fitted < 4 && Unfitted < 2; Try++)
             {
                 List<double[,]> W = null;
-                PressOk.Run(() => W = Model.Train(X, T, new int[] { 6, 6, 6, 6, 6, 6 }, Model.ReLU, Model.D_ReLU, alpha: 0.01, MaxEp: 600,
+                Helpers.PressOk(() => W = Model.Train(X, T, new int[] { 6, 6, 6, 6, 6, 6 }, Model.ReLU, Model.D_ReLU, alpha: 0.01, MaxEp: 600,
                     BatchSize: 8, lamdaRegL1: 0, lamdaRegL2: 0, lamdaWdecay: 0, DisplayInterval: 0));
                 double[,] Y = Model.Predict(W, X, Model.ReLU);
                 if (mm.StdMatrixColumn(Y)[0, 0] < 0.001)

@@ -1,13 +1,14 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
 namespace DNNNR.Tests
 {
-    //Presses OK on every message box that the call shows, as the user would
-    internal static class PressOk
+    internal static class Helpers
     {
-        public static void Run(Action Call)
+        //Presses OK on every message box that the call shows, as the user would
+        public static void PressOk(Action Call)
         {
             using (Timer Clicker = new Timer { Interval = 20 })
             {
@@ -31,6 +32,23 @@ namespace DNNNR.Tests
                 Data[i, 3] = 10 + 3 * Math.Sin(2 * Data[i, 0]) + Data[i, 1] * Data[i, 1] - Data[i, 2];
             }
             return Data;
+        }
+
+        //What the call writes to the console
+        public static string Printed(Action Call)
+        {
+            StringWriter Out = new StringWriter();
+            TextWriter Previous = Console.Out;
+            Console.SetOut(Out);
+            try
+            {
+                Call();
+            }
+            finally
+            {
+                Console.SetOut(Previous);
+            }
+            return Out.ToString();
         }
     }
 }
