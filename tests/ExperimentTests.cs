@@ -10,12 +10,7 @@ namespace DNNNR.Tests
     {
         AdamDeepAnnRegression Model = new AdamDeepAnnRegression();
         mMatrix mm = new mMatrix();
-        string Dir = Path.Combine(Path.GetTempPath(), "DNNNR_" + Guid.NewGuid().ToString("N"));
-
-        public ExperimentTests()
-        {
-            Directory.CreateDirectory(Dir);
-        }
+        string Dir = Helpers.TempFolder();
 
         public void Dispose()
         {

@@ -34,6 +34,14 @@ namespace DNNNR.Tests
             return Data;
         }
 
+        //A new empty folder under the temporary folder
+        public static string TempFolder()
+        {
+            string Dir = Path.Combine(Path.GetTempPath(), "DNNNR_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Dir);
+            return Dir;
+        }
+
         //What the call writes to the console
         public static string Printed(Action Call)
         {

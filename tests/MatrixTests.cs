@@ -27,7 +27,8 @@ namespace DNNNR.Tests
         [Fact]
         public void Csv_Files_Are_Written_And_Read_Back()
         {
-            string Dir = Path.Combine(Path.GetTempPath(), "DNNNR_" + Guid.NewGuid().ToString("N"), "a", "b");
+            string Temp = Helpers.TempFolder();
+            string Dir = Path.Combine(Temp, "a", "b");
             mm.CreateFolder(Dir);
             mm.CreateFolder(Dir);
             Assert.True(Directory.Exists(Dir));
@@ -45,7 +46,7 @@ namespace DNNNR.Tests
             //Windows line ends and blank lines are passed over
             File.WriteAllText(FileLoc, "1,2\r\n\r\n3,4\r\n");
             Assert.Equal(new double[,] { { 1, 2 }, { 3, 4 } }, mm.ReadCsvFile(FileLoc));
-            Directory.Delete(Path.GetDirectoryName(Path.GetDirectoryName(Dir)), true);
+            Directory.Delete(Temp, true);
         }
 
         [Fact]

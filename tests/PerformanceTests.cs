@@ -17,8 +17,7 @@ namespace DNNNR.Tests
         [Fact]
         public void Six_Figures_On_Hand_Checked_Values_And_The_Files()
         {
-            string Dir = Path.Combine(Path.GetTempPath(), "DNNNR_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Dir);
+            string Dir = Helpers.TempFolder();
             double[,] T = Column(2, 4, 6, 8, 10);
             double[,] Y = Column(1, 4, 6, 9, 5);
             double[,] P = Model.ModelPerformance(T, Y, PhaseName: "Testing", Dir);
