@@ -38,7 +38,7 @@ namespace DNNNR
             double[,] ZScore_DataX = mm.ZScoreNormalization(DataX);
 
             //Training and testing data from the main data
-            int Nd_tr1 = Convert.ToInt16(NumbRows * TrainingRatio);
+            int Nd_tr1 = Convert.ToInt32(NumbRows * TrainingRatio);
             int Nd_te1 = NumbRows - Nd_tr1;
             double[,] TrainData1 = new double[Nd_tr1, NumbCols];
             double[,] TestData1 = new double[Nd_te1, NumbCols];

@@ -61,6 +61,23 @@ namespace DNNNR.Tests
         }
 
         [Fact]
+        public void Experiment_Runs_On_More_Rows_Than_A_Short_Holds_And_On_A_Constant_Column()
+        {
+            double[,] Data = Helpers.SmoothData(37000);
+            for (int i = 0; i < 37000; i++)
+            {
+                Data[i, 1] = 1;
+            }
+            string DataLoc = Path.Combine(Dir, "data.csv");
+            mm.WriteMatrixToCsvFile(Data, DataLoc);
+            string SavedLoc = Path.Combine(Dir, "out");
+            Helpers.PressOk(() => Model.Experiment(DataLoc, SavedLoc, 1, 1, MaxEpochNumber: 1, MaxEpochNum_CV: 1));
+
+            Assert.Equal(3700, mm.ReadCsvFile(Path.Combine(SavedLoc, "ResidualTestingPhase.csv")).GetLength(0));
+            Assert.DoesNotContain(mm.ConvertMatrixToVector(mm.ReadCsvFile(Path.Combine(SavedLoc, "PerformanceTestAllRuns.csv"))), double.IsNaN);
+        }
+
+        [Fact]
         public void Cross_Validation_Picks_The_Candidate_And_Saves_It()
         {
             double[,] Data = mm.ZScoreNormalization(Helpers.SmoothData(40));
@@ -100,6 +117,11 @@ namespace DNNNR.Tests
                 Assert.Equal(mm.ConvertMatrixToVector(Ttr[f]), mm.ConvertMatrixToVector(mm.ExtractMatrixColumn(Xtr[f], 1)));
                 Assert.Empty(mm.ConvertMatrixToVector(Ttr[f]).Intersect(mm.ConvertMatrixToVector(Tte[f])));
             }
+
+            //14 rows: the last fold takes the 4 rows left over
+            Tte.Clear();
+            Model.CrossFoldSeparation_Reg(ref Xtr, ref Ttr, ref Xte, ref Tte, mm.ExtractMultipleRows(Data, mm.OrderList(14)), 5);
+            Assert.Equal(new[] { 2, 2, 2, 2, 6 }, Tte.Select(T => T.GetLength(0)));
         }
 
         [Fact]

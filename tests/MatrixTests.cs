@@ -67,6 +67,11 @@ namespace DNNNR.Tests
             double[,] U = mm.ZeroOneNormalization(X);
             Near(new double[,] { { 0, 0 }, { 0.5, 0.2 }, { 1, 1 } }, U);
             Near(X, mm.Reconvert_ZeroOneNormalization(U, mm.FindMaxColumnsOfMatrix(X), mm.FindMinColumnsOfMatrix(X)));
+            //A column with the same value in every row maps to 0
+            double[,] C = { { 1, 5 }, { 3, 5 } };
+            Near(new double[,] { { 0, 0 }, { 1, 0 } }, mm.ZeroOneNormalization(C));
+            Near(new double[,] { { -Math.Sqrt(0.5), 0 }, { Math.Sqrt(0.5), 0 } }, mm.ZScoreNormalization(C));
+            Near(mm.ZScoreNormalization(C), mm.ZScoreNormalization_MeanStd(C, mm.MeanMatrixColumn(C), mm.StdMatrixColumn(C)));
 
             Assert.Equal(Math.Sqrt(2.0 / 3), mm.ComputeVectorStd(new double[] { 1, 2, 3 }), 12); //population, n
             Assert.Equal(1.5, mm.ComputeVectorMean(new double[] { 1, 2 }));
@@ -205,6 +210,7 @@ namespace DNNNR.Tests
             Assert.Equal(new int[] { 1, 2, 0 }, Idx);
 
             Assert.Equal(new List<int> { 0, 20, 40, 60, 80, 100 }, mm.Linspace(0, 100, 5));
+            Assert.Equal(new List<int> { 0, 1, 2, 3, 4, 5 }, mm.Linspace(0, 5, 10));
             Assert.Equal(new List<double> { 0, 0.25, 0.5, 0.75, 1 }, mm.Linspace(0.0, 1.0, 4));
             List<double> Tenths = mm.Linspace(0.0, 1.0, 10);
             Assert.Equal(11, Tenths.Count);

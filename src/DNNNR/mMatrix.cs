@@ -26,7 +26,7 @@ namespace DNNNR
             {
                 for (int j = 0; j < num_column; j++)
                 {
-                    Y[i, j] = (X[i, j] - L_val[0, j]) / (U_val[0, j] - L_val[0, j]);
+                    Y[i, j] = U_val[0, j] == L_val[0, j] ? 0 : (X[i, j] - L_val[0, j]) / (U_val[0, j] - L_val[0, j]);
                 }
             }
             return Y;
@@ -239,8 +239,8 @@ namespace DNNNR
         public List<int> Linspace(int LB, int UB, int IntervalNumber)
         {
             var List_Out = new List<int>();
-            int D = (UB - LB) / IntervalNumber;
-            for (int i = LB; i < UB - D + 1; i = i + D)
+            int D = Math.Max(1, (UB - LB) / IntervalNumber);
+            for (int i = LB; i < UB - D + 1 && List_Out.Count < IntervalNumber; i = i + D)
             {
                 List_Out.Add(i);
             }
@@ -291,7 +291,7 @@ namespace DNNNR
             {
                 for (int j = 0; j < c; j++)
                 {
-                    DataZ[i, j] = (Data[i, j] - Mean[0, j]) / Std[0, j];
+                    DataZ[i, j] = Std[0, j] == 0 ? 0 : (Data[i, j] - Mean[0, j]) / Std[0, j];
                 }
             }
 
@@ -307,7 +307,7 @@ namespace DNNNR
             {
                 for (int j = 0; j < c; j++)
                 {
-                    DataZ[i, j] = (Data[i, j] - MeanD[0, j]) / StdD[0, j];
+                    DataZ[i, j] = StdD[0, j] == 0 ? 0 : (Data[i, j] - MeanD[0, j]) / StdD[0, j];
                 }
             }
 
