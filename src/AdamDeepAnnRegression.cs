@@ -199,7 +199,7 @@ namespace DNNNR
             double Best_Gamma = Gamma_seq[0];
 
 
-            double Total_Combination = Convert.ToDouble(M_length * Gamma_length);
+            double Total_Combination = M_length * Gamma_length;
 
             //Perform CV for Parameter Identification
             Console.WriteLine("Performing CV for parameter identification.");
@@ -565,9 +565,9 @@ namespace DNNNR
                         {
                             for (int k = 0; k < G_W_I_ColSize; k++)
                             {
-                                G_W[i][j, k] = G_W[i][j, k] / Convert.ToDouble(Num_Batch_Size[i_batch]) //Mean of gradient
+                                G_W[i][j, k] = G_W[i][j, k] / Num_Batch_Size[i_batch] //Mean of gradient
                                                 - lamdaRegL2 * (W[i][j, k]) // L2 Regularization so W-->minimum (Ridge Regression)
-                                                - lamdaRegL1 * Convert.ToDouble(Math.Sign(W[i][j, k])) // L1 Regularization so W --> often equal to zeros
+                                                - lamdaRegL1 * Math.Sign(W[i][j, k]) // L1 Regularization so W --> often equal to zeros
                                                 ;
 
                                 Adaptive_G_W[i][j, k] = beta1 * Adaptive_G_W[i][j, k]
@@ -1108,7 +1108,7 @@ namespace DNNNR
 
             double[,] Prob = mm.ExtractMatrixRow(RECCurve, 1);
             double[,] AbsErrorAsX = mm.ExtractMatrixRow(RECCurve, 0);
-            double MaxInXAbsErrorAsX = mm.FindMaxMatrix(AbsErrorAsX) * 1.0;
+            double MaxInXAbsErrorAsX = mm.FindMaxMatrix(AbsErrorAsX);
 
             double AreaUnderCurve = ComputeAreaUnderREECC(RECCurve);
 

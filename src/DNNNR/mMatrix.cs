@@ -170,7 +170,7 @@ namespace DNNNR
             double[,] Mat_Out = new double[NumCol, 1];
             for (int c = 0; c < NumCol; c++)
             {
-                Mat_Out[c, 0] = Convert.ToDouble(Val);
+                Mat_Out[c, 0] = Val;
             }
             return Mat_Out;
         }
@@ -250,8 +250,8 @@ namespace DNNNR
         public List<double> Linspace(double LB, double UB, int IntervalNumber)
         {
             var List_Out = new List<double>();
-            double D = ((double)UB - (double)LB) / (Convert.ToDouble(IntervalNumber));
-            for (double i = (double)LB; i < UB - D / 2; i = i + (double)D)
+            double D = (UB - LB) / IntervalNumber;
+            for (double i = LB; i < UB - D / 2; i = i + D)
             {
                 List_Out.Add(i);
             }
@@ -1155,7 +1155,7 @@ namespace DNNNR
         public double[] AppendVector(double[] arrayA, double a)
         {
             int sizeA = arrayA.Length;
-            int outSize = (int)sizeA + 1;
+            int outSize = sizeA + 1;
             double[] c = new double[outSize];
             for (int i = 0; i < outSize; i++)
             {
@@ -1355,7 +1355,7 @@ namespace DNNNR
 
             if (fPos == cPos)
             {
-                return Convert.ToInt32(ordered_x[fPos]);
+                return ordered_x[fPos];
             }
             else
             {
