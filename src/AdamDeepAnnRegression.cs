@@ -487,22 +487,18 @@ namespace DNNNR
                                 int NumberElementDelta = M_vector[i];
 
                                 double[,] DeltaI_L = new double[NumberElementDelta, 1];
-                                double[,] DeltaI_LTranspose = new double[NumberElementDelta, 1];
 
 
                                 for (int j = 0; j < NumberElementDelta; j++) // Since at the final layer
                                 {
                                     DeltaI_L[j, 0] = Diff; // We used the difference of network output as an error in the final layer (output layer)
-                                    DeltaI_LTranspose[j, 0] = DeltaI_L[j, 0];
                                 }
 
                                 //  G_Wi <= Deltai*X(i-1)
-                                double[,] G_Wi_end = mm.MultiplyMatrix(DeltaI_LTranspose, mm.TransposeMatrix(X[i])); // G_Wi is dW_i for the incremental dW_i
+                                double[,] G_Wi_end = mm.MultiplyMatrix(DeltaI_L, mm.TransposeMatrix(X[i])); // G_Wi is dW_i for the incremental dW_i
 
 
-                                double[,] G_Wi_Prev = mm.CopyMatrixValue(G_W[i]);
-
-                                G_W[i] = mm.Add2Matrix(G_Wi_Prev, G_Wi_end);
+                                G_W[i] = mm.Add2Matrix(G_W[i], G_Wi_end);
 
                                 Delta[i] = mm.CopyMatrixValue(DeltaI_L);
                             }
@@ -540,10 +536,7 @@ namespace DNNNR
                                 //  Wi=Wi+a*Deltai*X(i-1)'
                                 double[,] G_Wi = mm.MultiplyMatrix(DeltaI_Tranpose, mm.TransposeMatrix(X[i]));
 
-                                double[,] G_Wi_Prev = mm.CopyMatrixValue(G_W[i]);
-
-
-                                G_W[i] = mm.Add2Matrix(G_Wi_Prev, G_Wi);
+                                G_W[i] = mm.Add2Matrix(G_W[i], G_Wi);
 
 
                                 Delta[i] = mm.CopyMatrixValue(DeltaI_Tranpose);
@@ -1084,7 +1077,6 @@ namespace DNNNR
 
             double[,] Prob = mm.ExtractMatrixRow(RECCurve, 1);
             double[,] AbsErrorAsX = mm.ExtractMatrixRow(RECCurve, 0);
-            double MaxInXAbsErrorAsX = mm.FindMaxMatrix(AbsErrorAsX);
             double PropAreaUnderRECC = 0;
 
             for (int i = 0; i < NumCol - 1; i++)
@@ -1104,9 +1096,6 @@ namespace DNNNR
         public double ComputePropAreaUnderREECC(double[,] RECCurve)
         {
             mMatrix mm = new mMatrix();
-            int NumCol = RECCurve.GetLength(1);
-
-            double[,] Prob = mm.ExtractMatrixRow(RECCurve, 1);
             double[,] AbsErrorAsX = mm.ExtractMatrixRow(RECCurve, 0);
             double MaxInXAbsErrorAsX = mm.FindMaxMatrix(AbsErrorAsX);
 

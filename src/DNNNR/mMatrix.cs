@@ -202,16 +202,10 @@ namespace DNNNR
             {
                 V1[i] = Rand.NextDouble();
             }
-            int[] Signed = new int[Nd];
-
-            for (int i = 0; i < V1.Length; i++)
-            {
-                Signed[i] = i;
-            }
             int[] Z = new int[Nd];
             for (int i = 0; i < V1.Length; i++)
             {
-                Z[i] = Signed[i];
+                Z[i] = i;
             }
             for (int i = 0; i < V1.Length; i++)
             {
@@ -884,15 +878,10 @@ namespace DNNNR
             {
                 V1[i] = Rand.NextDouble();
             }
-            int[] Signed = new int[Nd];
-            for (int i = 0; i < V1.Length; i++)
-            {
-                Signed[i] = i;
-            }
             int[] Z = new int[Nd];
             for (int i = 0; i < V1.Length; i++)
             {
-                Z[i] = Signed[i];
+                Z[i] = i;
             }
             for (int i = 0; i < V1.Length; i++)
             {
@@ -1126,8 +1115,7 @@ namespace DNNNR
                     X[i][j] = MatrixX[i, j];
                 }
             }
-            double[][] InvX = new double[S][];
-            InvX = MatrixInverseJ(X);
+            double[][] InvX = MatrixInverseJ(X);
             double[,] InvX_Out = new double[S, S];
             for (int i = 0; i < S; i++)
             {
@@ -1499,8 +1487,6 @@ namespace DNNNR
             var rowCount = lines.Length;
             var columnCount = lines[0].Split(new char[] { ',' }).Length;
 
-            var myValues = new string[rowCount, columnCount];
-
             var myValues_out = new double[rowCount, columnCount];
             for (var row = 0; row < rowCount; row++)
             {
@@ -1508,9 +1494,7 @@ namespace DNNNR
                 var values = line.Split(new char[] { ',' });
                 for (var column = 0; column < columnCount; column++)
                 {
-                    var value = values[column];
-                    myValues[row, column] = value;
-                    myValues_out[row, column] = Convert.ToDouble(myValues[row, column]);
+                    myValues_out[row, column] = Convert.ToDouble(values[column]);
                 }
             }
             return myValues_out;
@@ -1700,7 +1684,6 @@ namespace DNNNR
         public double[,] SumMatrixColumn(double[,] Xm)
         {
             double[,] a = new double[1, Xm.GetLength(1)];
-            double[,] Out = new double[1, Xm.GetLength(1)];
 
             for (int i = 0; i < Xm.GetLength(1); i++) //column
             {
@@ -1765,13 +1748,11 @@ namespace DNNNR
         //This function create folder if:folder doesnt exit
         public void CreateFolder(string FolderLoc)
         {
-            string folderName = FolderLoc;
-
             // Determine whether the directory exists.
-            if (!System.IO.Directory.Exists(folderName))
+            if (!System.IO.Directory.Exists(FolderLoc))
             {
                 // Try to create the directory.
-                System.IO.Directory.CreateDirectory(folderName);
+                System.IO.Directory.CreateDirectory(FolderLoc);
 
             }
         }
