@@ -552,7 +552,7 @@ namespace DNNNR
 
                         double beta1 = 0.9;
                         double beta2 = 0.999;
-                        double eInv = 0.00000001;
+                        double epsilon = 0.00000001;
 
                         for (int j = 0; j < G_W_I_RowSize; j++)
                         {
@@ -577,7 +577,7 @@ namespace DNNNR
                                 //Wi=Wi+a*Deltai*X(i-1)'
 
 
-                                W[i][j, k] = W[i][j, k] + (alpha * Adaptive_G_W_Unbaised / (eInv + Math.Sqrt(Math.Abs(Adaptive_G_W_Sq_Unbaised))))
+                                W[i][j, k] = W[i][j, k] + (alpha * Adaptive_G_W_Unbaised / (epsilon + Math.Sqrt(Math.Abs(Adaptive_G_W_Sq_Unbaised))))
                                              - lamdaWdecay * W[i][j, k];//Semi dynamic Stepsize
                             }
                         }
@@ -827,7 +827,7 @@ namespace DNNNR
             double[,] YpLower2SD = new double[Np, 1];
 
 
-            double NumberAYUnder = 0;
+            double NumberAOutside2SD = 0;
             double NumberAYOver = 0;
 
             for (int i = 0; i < Np; i++)
@@ -837,7 +837,7 @@ namespace DNNNR
 
                 if (Ttr[i, 0] > YpUpper2SD[i, 0] | Ttr[i, 0] < YpLower2SD[i, 0])
                 {
-                    NumberAYUnder += 1;
+                    NumberAOutside2SD += 1;
                 }
 
                 if (Ttr[i, 0] - Ytr[i, 0] > 0) //A is above Y
@@ -849,7 +849,7 @@ namespace DNNNR
 
 
             }
-            double PiAndD = (NumberAYUnder * 100) / Np;
+            double PiAndD = (NumberAOutside2SD * 100) / Np;
             double PiAsD = (NumberAYOver * 100) / Np;
 
             double[,] A_Y_UpperSd_LowerSd = mm.Append_Two_Matrix_Xaxis(Ttr, Ytr);
@@ -857,7 +857,7 @@ namespace DNNNR
             A_Ytr_UpperSd_LowerSd = mm.Append_Two_Matrix_Xaxis(A_Ytr_UpperSd_LowerSd, YpLower2SD);
 
 
-            double RmseTest1 = ComputeRmse(Ttr, Ytr); //Root Mean Square Error
+            double Rmse = ComputeRmse(Ttr, Ytr); //Root Mean Square Error
             double Mape = ComputeMape(Ttr, Ytr); // Mean Absolute Percentage Error
             double RSquare = ComputeRSquare(Ytr, Ttr);
 
@@ -870,7 +870,7 @@ namespace DNNNR
             mm.WriteMatrixToCsvFile(AbsResidual, SavedLoc + "/AbsoluteResidual" + PhaseName + "Phase.csv");
             mm.WriteMatrixToCsvFile(REEC, SavedLoc + "/REECurve" + PhaseName + "Phase.csv");
 
-            return new double[,] { { RmseTest1 },
+            return new double[,] { { Rmse },
                                 { Mape },
                                 { RSquare },
                                 { PropAreaUnderREECC },
@@ -1122,7 +1122,7 @@ namespace DNNNR
 
             int ColSizeD1Reduce = ColSizeD1 - 1;
 
-            double[,] Prob = mm.ExtractMatrixColumn(Data, ColSizeD1 - 1);
+            double[,] Target = mm.ExtractMatrixColumn(Data, ColSizeD1 - 1);
             int[] Order = mm.OrderList(ColSizeD1 - 1);
 
             double[,] Data2 = mm.ExtractMultipleColumns(Data, Order);
@@ -1149,7 +1149,7 @@ namespace DNNNR
                     int RandClustJ = RandClust[j];
                     double[,] Input = mm.ExtractMatrixRow(Data2, RandClustJ);
 
-                    double[,] TOut = mm.ExtractMatrixRow(Prob, RandClustJ);
+                    double[,] TOut = mm.ExtractMatrixRow(Target, RandClustJ);
                     XTrListFold.Add(Input);
                     TTrListFold.Add(TOut);
                 }

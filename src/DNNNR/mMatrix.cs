@@ -155,30 +155,30 @@ namespace DNNNR
             }
             return X;
         }
-        public double[,] Create_Col_Matrix_OneVal(int NumCol, double Val)
+        public double[,] Create_Col_Matrix_OneVal(int NumRow, double Val)
         {
-            double[,] Mat_Out = new double[NumCol, 1];
-            for (int c = 0; c < NumCol; c++)
+            double[,] Mat_Out = new double[NumRow, 1];
+            for (int c = 0; c < NumRow; c++)
             {
                 Mat_Out[c, 0] = Val;
             }
             return Mat_Out;
         }
 
-        public double[,] Create_Col_Matrix_OneVal(int NumCol, int Val)
+        public double[,] Create_Col_Matrix_OneVal(int NumRow, int Val)
         {
-            double[,] Mat_Out = new double[NumCol, 1];
-            for (int c = 0; c < NumCol; c++)
+            double[,] Mat_Out = new double[NumRow, 1];
+            for (int c = 0; c < NumRow; c++)
             {
                 Mat_Out[c, 0] = Val;
             }
             return Mat_Out;
         }
 
-        public int[,] Create_Col_Matrix_OneVal_Int(int NumCol, int Val)
+        public int[,] Create_Col_Matrix_OneVal_Int(int NumRow, int Val)
         {
-            int[,] Mat_Out = new int[NumCol, 1];
-            for (int c = 0; c < NumCol; c++)
+            int[,] Mat_Out = new int[NumRow, 1];
+            for (int c = 0; c < NumRow; c++)
             {
                 Mat_Out[c, 0] = Val;
             }
@@ -1007,7 +1007,7 @@ namespace DNNNR
             return toggle;
         }
 
-        public double[] Helper(double[][] luMatrix, double[] b)
+        public double[] SolveLuSystem(double[][] luMatrix, double[] b)
         {
             int n = luMatrix.Length;
             double[] x = new double[n];
@@ -1091,7 +1091,7 @@ namespace DNNNR
                         b[j] = 0.0;
                 }
 
-                double[] x = Helper(lum, b);
+                double[] x = SolveLuSystem(lum, b);
                 for (int j = 0; j < n; ++j)
                     result[j][i] = x[j];
             }
@@ -1200,23 +1200,23 @@ namespace DNNNR
             return Z;
         }
         //This function copy value between jagged matrix A to B
-        public double[][] CopyJaggedMatrix(double[][] Knot_Struct)
+        public double[][] CopyJaggedMatrix(double[][] X)
         {
 
-            int Ngw = Knot_Struct.GetLength(0);
+            int NumRow = X.GetLength(0);
 
-            double[][] Knot_Copy = new double[Ngw][];
+            double[][] X_Copy = new double[NumRow][];
 
-            for (int Ngs1 = 0; Ngs1 < Ngw; Ngs1++)
+            for (int i = 0; i < NumRow; i++)
             {
-                int Ns = Knot_Struct[Ngs1].Length;
-                Knot_Copy[Ngs1] = new double[Ns];
-                for (int a = 0; a < Ns; a++)
+                int NumCol = X[i].Length;
+                X_Copy[i] = new double[NumCol];
+                for (int a = 0; a < NumCol; a++)
                 {
-                    Knot_Copy[Ngs1][a] = Knot_Struct[Ngs1][a];
+                    X_Copy[i][a] = X[i][a];
                 }
             }
-            return Knot_Copy;
+            return X_Copy;
         }
 
         //This function rearrange value in vector A from smallest to largest
@@ -1459,10 +1459,10 @@ namespace DNNNR
         }
 
         //This function sum value by row from matrix
-        public double[,] Sum_Row_Matrix(double [,] diffxy_m2)
+        public double[,] Sum_Row_Matrix(double [,] X)
         {
-            int NROWS = diffxy_m2.GetLength(0);
-            int NCOLS = diffxy_m2.GetLength(1);
+            int NROWS = X.GetLength(0);
+            int NCOLS = X.GetLength(1);
             double[,] out_matrix = new double[NROWS, 1];
 
             for (int i = 0; i < NROWS; i++)
@@ -1470,7 +1470,7 @@ namespace DNNNR
                 double sum_val = 0;
                 for (int j = 0; j < NCOLS; j++)
                 {
-                    sum_val = sum_val + diffxy_m2[i, j];
+                    sum_val = sum_val + X[i, j];
                 }
 
                 out_matrix[i, 0] = sum_val;
@@ -1805,19 +1805,19 @@ namespace DNNNR
         {
             int NROWS = X.GetLength(0);
             int NCOLS = X.GetLength(1);
-            double[,] Xmin = ExtractMatrixRow(X, 0);
+            double[,] Xmax = ExtractMatrixRow(X, 0);
 
             for (int C1 = 0; C1 < NCOLS; C1++) // col 
             {
                 for (int R1 = 0; R1 < NROWS; R1++) // row
                 {
-                    if (X[R1, C1] > (Xmin[0, C1]))
+                    if (X[R1, C1] > (Xmax[0, C1]))
                     {
-                        Xmin[0, C1] = X[R1, C1];
+                        Xmax[0, C1] = X[R1, C1];
                     }
                 }
             }
-            return Xmin;
+            return Xmax;
         }
 
         //This function compute absolute value of matrix
