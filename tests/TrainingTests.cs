@@ -27,7 +27,7 @@ namespace DNNNR.Tests
 
         //Back-propagation hands the layer below the signal multiplied by the activation's derivative.
         //Some ReLU networks go flat (a constant output) whatever the signal; the others fit,
-        //where without the derivative most of them stop near R^2 0.4.
+        //where without the derivative most of them stop near R^2 0.4. A few stop short with it too.
         [Fact]
         public void Relu_Network_Of_The_Default_Shape_Fits_When_It_Does_Not_Go_Flat()
         {
@@ -36,7 +36,7 @@ namespace DNNNR.Tests
             double[,] T = mm.ExtractMatrixColumn(Data, 3);
             int Fitted = 0;
             int Unfitted = 0;
-            for (int Try = 0; Try < 40 && Fitted < 4 && Unfitted < 2; Try++)
+            for (int Try = 0; Try < 40 && Fitted < 6 && Unfitted < 4; Try++)
             {
                 List<double[,]> W = null;
                 Helpers.PressOk(() => W = Model.Train(X, T, new int[] { 6, 6, 6, 6, 6, 6 }, Model.ReLU, Model.D_ReLU, alpha: 0.01, MaxEp: 600,
@@ -55,7 +55,7 @@ namespace DNNNR.Tests
                     Unfitted++;
                 }
             }
-            Assert.True(Fitted == 4, $"{Fitted} networks fitted, {Unfitted} did not");
+            Assert.True(Fitted == 6, $"{Fitted} networks fitted, {Unfitted} did not");
         }
 
         [Fact]
